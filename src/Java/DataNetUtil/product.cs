@@ -6,7 +6,7 @@ using System.Text;
 namespace DataNetUtil
 {
 	/// <summary>
-	/// Import and export data to MarkUp Language. 
+	/// Import and export data to XML. 
 	/// Conforms to &lt;Illustration.inc&gt;
 	/// </summary>
 	public class TableIll
@@ -58,7 +58,7 @@ namespace DataNetUtil
 		/// </summary>
 		/// <param name="p">Packet source</param>
 		/// <param name="extension">Usually the table name</param>
-		/// <returns>Packet in MarkupLanguage</returns>
+		/// <returns>Packet in XML</returns>
 		static public string Markup(Packet p, string extension)
 		{
 			string s = string.Empty;
@@ -141,7 +141,7 @@ namespace DataNetUtil
 	}
 
 	/// <summary>
-	/// Import and export data to MarkUp Language. 
+	/// Import and export data to XML. 
 	/// Conforms to &lt;Application.inc&gt;
 	/// </summary>
 	public class TableApp
@@ -180,7 +180,7 @@ namespace DataNetUtil
 		/// </summary>
 		/// <param name="p">Packet source</param>
 		/// <param name="extension">Usually the table name</param>
-		/// <returns>Packet in Markup Language</returns>
+		/// <returns>Packet in XML</returns>
 		static public string Markup(Packet p, string extension)
 		{
 			string s = string.Empty;

@@ -96,7 +96,7 @@ namespace Library
 			}
 		}
 		/// <summary>
-		/// Write the values as Markup Language, one element a line, with or without the outer &lt;Packet&gt;
+		/// Write the values as XML, one element a line, with or without the outer &lt;Packet&gt;
 		/// </summary>
 		public string MarkupOut(bool outer)
 		{
