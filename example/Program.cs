@@ -6,12 +6,12 @@ using System;
 namespace Example
 {
 	/// <summary>
-	/// Imports one Illustration and one Application record and prints them as Markup Language.
+	/// Imports one Illustration and one Application record and prints them as XML.
 	/// </summary>
 	public class Program
 	{
 		/// <summary>
-		/// Run the four jobs
+		/// Import and print one record of each table
 		/// </summary>
 		static public void Main()
 		{

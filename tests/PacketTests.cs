@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The Packet rules that the jobs rest on.
+	/// The Packet rules that import and export rest on.
 	/// </summary>
 	public class PacketTests
 	{

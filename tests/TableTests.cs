@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The four jobs: Illustration and Application, import and export.
+	/// Illustration and Application, import and export.
 	/// </summary>
 	public class TableTests
 	{
